@@ -38,8 +38,8 @@ namespace TrackingView
             {
                 try
                 {
-                    reader.Open(TrackingMain.Tracking + @"\video." + TrackingMain.cordec[TrackingMain.ext - 1].Ext);
-                    videoCapture = new VideoCapture(TrackingMain.Tracking + @"\video." + TrackingMain.cordec[TrackingMain.ext - 1].Ext);
+                    reader.Open(TrackingMain.Tracking + System.IO.Path.DirectorySeparatorChar + "video." + TrackingMain.cordec[TrackingMain.ext - 1].Ext);
+                    videoCapture = new VideoCapture(TrackingMain.Tracking + System.IO.Path.DirectorySeparatorChar + "video." + TrackingMain.cordec[TrackingMain.ext - 1].Ext);
                     switch (TrackingMain.ext)
                     {
                         case 1:
@@ -127,7 +127,7 @@ namespace TrackingView
             Graphics gg = Graphics.FromImage(img);
             Mat mat = new Mat();
 
-            for (nn = 0, ff = f, videoCapture.Set(CaptureProperty.PosFrames, f), i = f; i < f + 11; nn += bmpW, i++)
+            for (nn = 0, ff = f, videoCapture.Set(VideoCaptureProperties.PosFrames, f), i = f; i < f + 11; nn += bmpW, i++)
                 if (i < framecount)
                     try 
                     {
@@ -200,7 +200,7 @@ namespace TrackingView
                         }
                         else
                         {
-                            videoCapture.Set(CaptureProperty.PosFrames, f);
+                            videoCapture.Set(VideoCaptureProperties.PosFrames, f);
                             videoCapture.Read(mat);
                             if (mat.Data != IntPtr.Zero) img = BitmapConverter.ToBitmap(mat);
                         }
@@ -265,7 +265,7 @@ namespace TrackingView
                     b = reader.ReadVideoFrame(f);
                     if (b == null && f == (int)framecount - 1)
                     {
-                        videoCapture.Set(CaptureProperty.PosFrames, f);
+                        videoCapture.Set(VideoCaptureProperties.PosFrames, f);
                         videoCapture.Read(mat);
                         if (mat.Data != IntPtr.Zero) b = BitmapConverter.ToBitmap(mat);
                     }
@@ -279,7 +279,7 @@ namespace TrackingView
         {
             Bitmap b = null;
             Mat mat = new Mat();
-            videoCapture.Set(CaptureProperty.PosFrames, f);
+            videoCapture.Set(VideoCaptureProperties.PosFrames, f);
             if (f < framecount)
             {
                 try

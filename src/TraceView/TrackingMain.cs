@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
 using OpenCvSharp;
-using OpenCvSharp.Blob;
 using OpenCvSharp.Extensions;
 using System.Threading;
 using System.Resources;
@@ -126,7 +125,7 @@ namespace TrackingView
             LCID_NO[0] = LCID;
 
             f.SuspendLayout();
-            foreach (Control c in f.Controls)
+            foreach (Control c in f.Controls.Cast<Control>().Concat(tableLayoutPanel1.Controls.Cast<Control>()))
             {
                 if (c is ComboBox)
                 {
@@ -301,7 +300,8 @@ namespace TrackingView
                     break;
                 }
             }
-            button4.Font = button3.Font = button2.Font = button1.Font = fo[i == 0 ? i : --i];
+            if (button1.Font.Size != fo[i == 0 ? i : i - 1].Size)
+                button4.Font = button3.Font = button2.Font = button1.Font = fo[i == 0 ? i : --i];
         }
 
 
@@ -336,7 +336,7 @@ namespace TrackingView
         private void button7_Click(object sender, EventArgs e)
         {
             ProcessStartInfo info = new ProcessStartInfo();
-            info.FileName = Directory.GetCurrentDirectory() + "\\TraceView.exe";
+            info.FileName = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "TraceView.exe";
 
             Process p = Process.Start(info);
 
@@ -344,7 +344,7 @@ namespace TrackingView
         private void comboBox_Temp_SelectedIndexChanged(object sender, EventArgs e)
         {
             tempZ = comboBox_Temp.SelectedIndex;
-            TrackList track = (TrackList)Application.OpenForms["trackList"];
+            TrackList track = (TrackList)Application.OpenForms["TrackList"];
             if (track != null)
             {
                 if (track.dataGridView1.CurrentRow != null)
@@ -393,13 +393,13 @@ namespace TrackingView
                 ext = (int)EXT.NON;
                 for (int i = 0; i < cordec.Length; i++)
                 {
-                    if (File.Exists(dlg.SelectedPath + "\\video." + cordec[i].Ext))
+                    if (File.Exists(dlg.SelectedPath + Path.DirectorySeparatorChar + "video." + cordec[i].Ext))
                     {
                         ext = cordec[i].no;
                         break;
                     }
                 }
-                if (!File.Exists(dlg.SelectedPath + "\\Track.csv") || ext == (int)EXT.NON)
+                if (!File.Exists(dlg.SelectedPath + Path.DirectorySeparatorChar + "Track.csv") || ext == (int)EXT.NON)
                 {
                     MessageBox.Show("No Log File", "CAUTION", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                     continue;
@@ -457,7 +457,7 @@ namespace TrackingView
                 Piriod = 0.ToString("0.0", ci).Contains(",") ? "," : ".";
 
                 int i;
-                foreach (Control c in f.Controls)
+                foreach (Control c in f.Controls.Cast<Control>().Concat(tableLayoutPanel1.Controls.Cast<Control>()))
                 {
                     if (c is ComboBox)
                     {

@@ -41,7 +41,7 @@ namespace TrackingView
             this.ResizeEnd += new System.EventHandler(TrackList_ResizeEnd);
             
             // フォーム名にパスファイル名を表示させる
-            string[] tracking = TrackingMain.Tracking.Split('\\');
+            string[] tracking = TrackingMain.Tracking.Split(Path.DirectorySeparatorChar);
             pName=this.Text = tracking[tracking.Count() - 1];
             this.Disposed += new System.EventHandler(TrackList_Disposed);
        
@@ -111,7 +111,7 @@ namespace TrackingView
             {
                 if (TrackingMain.camera != null)
                 {
-                    Camera cam = ((Camera)System.Windows.Forms.Application.OpenForms["camera"]);
+                    Camera cam = ((Camera)System.Windows.Forms.Application.OpenForms["Camera"]);
                     cam.highlightFrame(capture[e.RowIndex]);
                 }
                 _viewTemp(e.RowIndex);
@@ -648,7 +648,7 @@ namespace TrackingView
                 dataGridView1.ColumnHeadersDefaultCellStyle.Font.FontFamily,9);
             dataGridView1.SuspendLayout();
             // datagridviewに読み込むファイルパスを作る
-            string trackFile = TrackingMain.Tracking + "\\Track.csv";
+            string trackFile = TrackingMain.Tracking + Path.DirectorySeparatorChar + "Track.csv";
 
             if (File.Exists(trackFile ))
             {
@@ -1036,7 +1036,7 @@ namespace TrackingView
             }
             if (cnt == 0) csv = true;
 
-            string[] tracking = TrackingMain.Tracking.Split('\\');
+            string[] tracking = TrackingMain.Tracking.Split(Path.DirectorySeparatorChar);
             string prgName = tracking[tracking.Count() - 1];
 
             string title = this.Text; // 変換済みを示すタイトル
@@ -1129,7 +1129,7 @@ namespace TrackingView
                             if (after >= 0)
                             {
                                 cap = null;
-                                cap = ((Camera)(System.Windows.Forms.Application.OpenForms["camera"]))._get_Frame(after);
+                                cap = ((Camera)(System.Windows.Forms.Application.OpenForms["Camera"]))._get_Frame(after);
                                 System.IO.MemoryStream ms2 = new System.IO.MemoryStream();
                                 if (cap != null)
                                 {
