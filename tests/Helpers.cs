@@ -115,23 +115,24 @@ namespace TraceView.Tests
             do { Application.DoEvents(); Thread.Sleep(10); } while (DateTime.Now < until);
         }
 
-        /// <summary>Answers the dialogs that open, in turn, with a click on the button of that text.</summary>
-        public static System.Windows.Forms.Timer Answer(params string[] buttons)
+        /// <summary>Answers the dialogs that open, in turn, with a click on the button of that text; lists their titles.</summary>
+        public static System.Collections.Generic.List<string> Answer(params string[] buttons)
         {
-            int n = 0;
+            var titles = new System.Collections.Generic.List<string>();
             var seen = new System.Collections.Generic.HashSet<Form>(Application.OpenForms.Cast<Form>());
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
                 var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => !seen.Contains(f) && f.Visible);
-                if (dialog == null || n >= buttons.Length) return;
-                var b = All(dialog).OfType<Button>().FirstOrDefault(c => c.Text == buttons[n]);
+                var b = dialog == null || titles.Count >= buttons.Length ? null
+                    : All(dialog).OfType<Button>().FirstOrDefault(c => c.Text == buttons[titles.Count]);
                 if (b == null) return;
-                n++;
+                titles.Add(dialog.Text);
+                if (titles.Count == buttons.Length) timer.Dispose();
                 b.PerformClick();
             };
             timer.Start();
-            return timer;
+            return titles;
         }
 
         static System.Collections.Generic.IEnumerable<Control> All(Control c)

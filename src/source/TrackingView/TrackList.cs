@@ -671,7 +671,7 @@ namespace TrackingView
                     DataGridViewRow r = new DataGridViewRow();
                     r.CreateCells(dataGridView1);
                     // 行の高さはこの場，可変にできない。
-                    r.Height = 20;
+                    r.Height = 22;
 
                     // datagridviewに行を追加する
                     int a = dataGridView1.Rows.Add(r);
