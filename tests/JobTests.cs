@@ -23,7 +23,7 @@ namespace TraceView.Tests
             {
                 Assert.Equal("TraceView (Ver 1.00)", t.Main.Text);
                 Assert.True(t.Main.IsMdiContainer);
-                Assert.Equal("Open Folder", Started.Get<Button>(t.Main, "button4").Text);
+                Assert.Equal("Open", Started.Get<Button>(t.Main, "button4").Text);
                 Assert.Equal(new[] { "ALL", "5", "10", "15", "20", "25" }, Started.Get<ComboBox>(t.Main, "comboBox_Temp").Items.Cast<string>());
                 Assert.Equal(new Rectangle(0, 60, 1240, 400), Place(t.List));
                 Assert.Equal(new Rectangle(0, 460, 1240, 170), Place(t.Cam));
@@ -222,14 +222,14 @@ namespace TraceView.Tests
             using (var t = new Started("1041"))
             {
                 t.Load();
-                Assert.Equal("フォルダを開く", Started.Get<Button>(t.Main, "button4").Text);
+                Assert.Equal("開く", Started.Get<Button>(t.Main, "button4").Text);
                 Assert.Equal("トラックリスト", Started.Get<Button>(t.Main, "button2").Text);
                 var lang = Started.Get<ComboBox>(t.Main, "comboBox_Lang");
                 Assert.Equal("英語", lang.Items[1]);
                 lang.SelectedIndex = 1;
                 Started.Pump();
                 Assert.Equal(1033, TrackingMain.LCID);
-                Assert.Equal("Open Folder", Started.Get<Button>(t.Main, "button4").Text);
+                Assert.Equal("Open", Started.Get<Button>(t.Main, "button4").Text);
                 Assert.Equal("Track List", Started.Get<Button>(t.Main, "button2").Text);
                 Assert.Equal("English", lang.Items[1]);
                 Assert.Equal("Date", t.Grid.Columns["DATE"].HeaderText);
@@ -237,7 +237,7 @@ namespace TraceView.Tests
                 lang.SelectedIndex = 7;
                 Started.Pump();
                 Assert.Equal(1054, TrackingMain.LCID);
-                Assert.Equal("เปิดโฟลเดอร์", Started.Get<Button>(t.Main, "button4").Text);
+                Assert.Equal("เปิด", Started.Get<Button>(t.Main, "button4").Text);
                 Assert.Equal("วันที่", t.Grid.Columns["DATE"].HeaderText);
             }
         }
