@@ -39,7 +39,6 @@ namespace TrackingView
                 axisY.Minimum = y - TrackingMain.tempZone[TrackingMain.tempZ];
                 axisY.Maximum = y + TrackingMain.tempZone[TrackingMain.tempZ];
             }
-            chart.Invalidate();
         }
 
         private void Graph_Load(object sender, EventArgs e)

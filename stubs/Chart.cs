@@ -58,11 +58,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Collection<ChartArea> ChartAreas = new Collection<ChartArea>();
         public Collection<Series> Series = new Collection<Series>();
 
-        public Chart()
-        {
-            DoubleBuffered = true;
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
