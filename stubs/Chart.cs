@@ -61,7 +61,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (ChartAreas.Count == 0 || Series.Count == 0 || Series[0].Points.Count == 0) return;
+            if (Series[0].Points.Count == 0) return;
             ChartArea area = ChartAreas[0];
             var points = Series[0].Points;
             double x0 = double.IsNaN(area.AxisX.ScaleView.Position) ? points.Min(p => p.XValue) : area.AxisX.ScaleView.Position;

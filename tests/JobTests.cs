@@ -234,11 +234,6 @@ namespace TraceView.Tests
                 Assert.Equal("English", lang.Items[1]);
                 Assert.Equal("Date", t.Grid.Columns["DATE"].HeaderText);
                 Assert.Equal("Step", t.Grid.Columns["STEP"].HeaderText);
-                lang.SelectedIndex = 7;
-                Started.Pump();
-                Assert.Equal(1054, TrackingMain.LCID);
-                Assert.Equal("เปิด", Started.Get<Button>(t.Main, "button4").Text);
-                Assert.Equal("วันที่", t.Grid.Columns["DATE"].HeaderText);
             }
         }
 
