@@ -110,6 +110,14 @@ namespace TraceView.Tests
                 Assert.Equal(1.0, a.CursorX.Position);
                 Assert.Equal(357.0, a.CursorY.Position);
                 Assert.Equal("Graph Temp = 357℃ (3)", t.Graph.Text);
+                // with the Graph or the Camera window closed, a row click still serves the other
+                t.Graph.Close();
+                t.ClickCell(0, 0);
+                Assert.Equal("4", TrackingMain.cap.Text);
+                t.Click("button1");
+                t.Cam.Close();
+                t.ClickCell(0, 4);
+                Assert.Equal("Graph Temp = 366℃ (5)", t.Graph.Text);
             }
         }
 
@@ -168,17 +176,24 @@ namespace TraceView.Tests
             }
         }
 
-        static XLWorkbook Export(Started t, Action start)
+        /// <summary>Answers the save dialog with the file name typed (or the one it offers); the workbook saved, or null.</summary>
+        static XLWorkbook Export(Started t, Action start, string name = "")
         {
             string file = Path.Combine(t.Tracking, "PROG01.xlsx");
             File.Delete(file);
+            bool? otherThread = null; // the save dialog belongs to a thread other than the UI's
+            var watch = new System.Windows.Forms.Timer { Interval = 100 };
+            watch.Tick += (s, e) => { var d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As"); if (d != null) otherThread = d.InvokeRequired; };
+            watch.Start();
+            var answer = Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^Save As\" type --window %1 --args 1 \"" + name + "\" key --window %1 Return") { UseShellExecute = false });
             start();
-            var answer = Process.Start(new ProcessStartInfo("xdotool", "search --sync --name \"^Save\" key --window %1 Return") { UseShellExecute = false });
             var ex = Started.Get<Thread>(t.List, "ex");
             for (int i = 0; i < 600 && ex.IsAlive; i++) Started.Pump(100);
             if (!answer.WaitForExit(5000)) answer.Kill();
+            watch.Dispose();
             Assert.False(ex.IsAlive);
-            return new XLWorkbook(file);
+            Assert.Equal(false, otherThread);
+            return File.Exists(file) ? new XLWorkbook(file) : null;
         }
 
         [Fact]
@@ -212,6 +227,19 @@ namespace TraceView.Tests
                     Assert.Equal(new[] { "2026/01/01 10:00:00.5", "2026/01/01 10:00:01.0", "2026/01/01 10:00:03.0", "2026/01/01 10:00:05.0", "2026/01/01 10:00:06.0" },
                         Enumerable.Range(3, 5).Select(r => s.Cell(r, 1).GetString()));
                     Assert.Equal("-1.5  ", s.Cell(7, 13).GetString());
+                }
+                // a file that can't be written: told, and TraceView goes on
+                var titles = Started.Answer("OK");
+                Assert.Null(Export(t, () => t.Click("button6"), "/proc/PROG01.xlsx"));
+                Assert.Equal(new[] { "CAUTION" }, titles);
+                // the Camera window closed: the sheet without the frames
+                t.Cam.Close();
+                t.ClickCell(14, 0);
+                using (var wb = Export(t, () => t.Click("button6")))
+                {
+                    var s = wb.Worksheets.Single();
+                    Assert.Empty(s.Pictures);
+                    Assert.Equal("PROG01", s.Cell("E16").GetString());
                 }
             }
         }

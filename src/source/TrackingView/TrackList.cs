@@ -109,7 +109,7 @@ namespace TrackingView
 
             if (e.RowIndex != -1)
             {
-                if (TrackingMain.camera != null)
+                if (TrackingMain.camera != null && !TrackingMain.camera.IsDisposed)
                 {
                     Camera cam = ((Camera)System.Windows.Forms.Application.OpenForms["Camera"]);
                     cam.highlightFrame(capture[e.RowIndex]);
@@ -120,7 +120,7 @@ namespace TrackingView
 
         public void _viewTemp(int row)
         {
-            if (TrackingMain.graph!=null)
+            if (TrackingMain.graph!=null && !TrackingMain.graph.IsDisposed)
             { 
                 if (!(row < dataGridView1.Rows.Count))
                     row = dataGridView1.Rows.Count - 1;
@@ -1050,11 +1050,13 @@ namespace TrackingView
                 Form form = this;
                 _resources = new System.Resources.ResourceManager(form.GetType());
 
-                Control.CheckForIllegalCrossThreadCalls = false;
                 using (ClosedXML.Excel.XLWorkbook wb = new ClosedXML.Excel.XLWorkbook(ClosedXML.Excel.XLEventTracking.Disabled))
                 {
                     wb.RowHeight = 15;
 
+                    // 表とカメラの画像はUIスレッドで読む
+                    this.Invoke((MethodInvoker)delegate
+                    {
                     foreach (DataGridViewRow row in dataGridView1.Rows)
                     {
                         if (!csv && row.Cells["CAP"].Value.ToString() == "")
@@ -1129,7 +1131,7 @@ namespace TrackingView
                             if (after >= 0)
                             {
                                 cap = null;
-                                cap = ((Camera)(System.Windows.Forms.Application.OpenForms["Camera"]))._get_Frame(after);
+                                cap = ((Camera)(System.Windows.Forms.Application.OpenForms["Camera"]))?._get_Frame(after);
                                 System.IO.MemoryStream ms2 = new System.IO.MemoryStream();
                                 if (cap != null)
                                 {
@@ -1228,6 +1230,7 @@ namespace TrackingView
                                                                 System.TimeZoneInfo.Local.DisplayName.Split(' ')[0]);
 
                     }
+                    });
                     System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog();
 
                     sfd.InitialDirectory = TrackingMain.Tracking;
@@ -1237,27 +1240,40 @@ namespace TrackingView
 
                     sfd.FilterIndex = 1;
 
-                    DialogResult result = sfd.ShowDialog(this);
+                    DialogResult result = (DialogResult)this.Invoke(new Func<DialogResult>(() => sfd.ShowDialog(this)));
 
                     if (result == System.Windows.Forms.DialogResult.OK)
                     {
                         string path = sfd.FileName;
-                        wb.SaveAs(sfd.FileName);
-
                         try
                         {
-                            // 保存したファイルを開く
-                            System.Diagnostics.Process p = System.Diagnostics.Process.Start(sfd.FileName);
-                            this.Activate();
-                            this.TopMost = true;
-                            this.TopMost = false;
+                            wb.SaveAs(sfd.FileName);
+
+                            try
+                            {
+                                // 保存したファイルを開く
+                                System.Diagnostics.Process p = System.Diagnostics.Process.Start(sfd.FileName);
+                                this.Invoke((MethodInvoker)delegate
+                                {
+                                    this.Activate();
+                                    this.TopMost = true;
+                                    this.TopMost = false;
+                                });
+                            }
+                            catch
+                            {
+                            }
                         }
-                        catch
+                        catch (Exception err)
                         {
+                            // 保存できないとき（他で開いている、書き込めない）は知らせる
+                            if (!this.IsDisposed)
+                                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, err.Message, "CAUTION", MessageBoxButtons.OK, MessageBoxIcon.Hand); });
                         }
                     }
                 }
-                this.Text = title;
+                if (!this.IsDisposed)
+                    this.Invoke((MethodInvoker)delegate { this.Text = title; });
             });
             ex.SetApartmentState(ApartmentState.STA);
             ex.Start();
