@@ -181,7 +181,7 @@ namespace TraceView.Tests
         {
             string file = Path.Combine(t.Tracking, "PROG01.xlsx");
             File.Delete(file);
-            bool? otherThread = null; // the save dialog belongs to a thread other than the UI's
+            bool? otherThread = null; // whether the save dialog belongs to a thread other than the UI's
             var watch = new System.Windows.Forms.Timer { Interval = 100 };
             watch.Tick += (s, e) => { var d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As"); if (d != null) otherThread = d.InvokeRequired; };
             watch.Start();
