@@ -182,10 +182,16 @@ namespace TraceView.Tests
             string file = Path.Combine(t.Tracking, "PROG01.xlsx");
             File.Delete(file);
             bool? otherThread = null; // whether the save dialog belongs to a thread other than the UI's
+            var xdotool = new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^Save As\" sleep 0.5 type --window %1 --args 1 \"" + name + "\" key --window %1 Return") { UseShellExecute = false }; // the half second lets the watch see the dialog
+            var answer = Process.Start(xdotool);
             var watch = new System.Windows.Forms.Timer { Interval = 100 };
-            watch.Tick += (s, e) => { var d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As"); if (d != null) otherThread = d.InvokeRequired; };
+            watch.Tick += (s, e) =>
+            {
+                var d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As");
+                if (d != null) otherThread = d.InvokeRequired;
+                if (answer.HasExited && answer.ExitCode != 0) answer = Process.Start(xdotool); // its search fails when a window closes under it
+            };
             watch.Start();
-            var answer = Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^Save As\" type --window %1 --args 1 \"" + name + "\" key --window %1 Return") { UseShellExecute = false });
             start();
             var ex = Started.Get<Thread>(t.List, "ex");
             for (int i = 0; i < 600 && ex.IsAlive; i++) Started.Pump(100);
