@@ -63,7 +63,7 @@ namespace TrackingView
                     bmpH = pictureBox1.Image.Height;
                     bmpW = pictureBox1.Image.Width/11;
 
-                    pictureBox1.MouseClick += PictureBox1_MouseDoubleClick;
+                    pictureBox1.MouseClick += PictureBox1_MouseClick;
 
                     VScroll = false;
                     hScrollBar1.Maximum = (int)framecount - 11 + hScrollBar1.LargeChange - 1;
@@ -76,27 +76,27 @@ namespace TrackingView
         }
 
 
-        private void PictureBox1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void PictureBox1_MouseClick(object sender, MouseEventArgs e)
         {
 
             int frame = e.X / (pictureBox1.Width / 11) + firstFrame;
-            TrackList trarckList = (TrackList)Application.OpenForms["TrackList"];
+            TrackList trackList = (TrackList)Application.OpenForms["TrackList"];
             highlight = false;
 
             int i;
 
-            for (i = 0; i < trarckList.capture.Count; i++)
+            for (i = 0; i < trackList.capture.Count; i++)
             {
-                if (frame == trarckList.capture[i] - 1)
+                if (frame == trackList.capture[i] - 1)
                     break;
-                if (frame < trarckList.capture[i] - 1)
+                if (frame < trackList.capture[i] - 1)
                 {
                     if (--i < 0) i = 0;
                     highlight = true;
                     break;
                 }
             }
-            if (i == trarckList.capture.Count)
+            if (i == trackList.capture.Count)
             {
                 if (--i < 0) i = 0;
                 highlight = true;
@@ -104,7 +104,7 @@ namespace TrackingView
 
             DataGridViewCellEventArgs dataGridViewCellEventArgs =
                 new DataGridViewCellEventArgs(0, i);
-            trarckList.DataGridView1_CellDoubleClick(null, dataGridViewCellEventArgs);
+            trackList.DataGridView1_CellDoubleClick(null, dataGridViewCellEventArgs);
 
             if (highlight)
             {

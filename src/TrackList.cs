@@ -989,7 +989,7 @@ namespace TrackingView
             dataGridView1.ResumeLayout(false);
 
 
-            TrackingMain.TrackList = true;
+            TrackingMain.TrackListCreated = true;
         }
 
         private bool allSelectEnd;

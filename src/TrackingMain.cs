@@ -48,9 +48,9 @@ namespace TrackingView
         public static String[] ini = null;
 
  
-        public static bool TrackList = false;//トラックリストリスト作成完了フラック
+        public static bool TrackListCreated = false;//トラックリストリスト作成完了フラック
         public static int LCID = 0;//言語ID
-        public static String Piriod;//小数点コード
+        public static String Period;//小数点コード
         public static CultureInfo ci = null;
         public static CultureInfo ci_en = null;
         #endregion
@@ -408,7 +408,7 @@ namespace TrackingView
 
 
                 button2_Click(null, null);
-                while (!TrackList){}
+                while (!TrackListCreated){}
                 button3_Click(null, null);
                 button1_Click(null, null);
 
@@ -454,7 +454,7 @@ namespace TrackingView
                         LANG = "br"; break;
                 }
                 ci = new CultureInfo("en-US");
-                Piriod = 0.ToString("0.0", ci).Contains(",") ? "," : ".";
+                Period = 0.ToString("0.0", ci).Contains(",") ? "," : ".";
 
                 int i;
                 foreach (Control c in f.Controls.Cast<Control>().Concat(tableLayoutPanel1.Controls.Cast<Control>()))

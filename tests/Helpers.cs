@@ -53,7 +53,7 @@ namespace TraceView.Tests
             Directory.SetCurrentDirectory(Dir);
             TrackingMain.Tracking = "";
             TrackingMain.ext = 0;
-            TrackingMain.TrackList = false;
+            TrackingMain.TrackListCreated = false;
             if (start) Start();
         }
 
