@@ -34,7 +34,7 @@ namespace TrackingView
             bmpPanel.Visible = false;
             Controls.Add(bmpPanel);
 
-            if (TrackingMain.ext != 0)
+            if (TrackingMain.ext != (int)TrackingMain.EXT.NON)
             {
                 try
                 {
@@ -42,20 +42,20 @@ namespace TrackingView
                     videoCapture = new VideoCapture(TrackingMain.Tracking + System.IO.Path.DirectorySeparatorChar + "video." + TrackingMain.cordec[TrackingMain.ext - 1].Ext);
                     switch (TrackingMain.ext)
                     {
-                        case 1:
-                        case 2:
-                        case 3:
-                        case 4:
-                        case 5:
+                        case (int)TrackingMain.EXT.MP4:
+                        case (int)TrackingMain.EXT.WMV:
+                        case (int)TrackingMain.EXT.FLV:
+                        case (int)TrackingMain.EXT.MPG:
+                        case (int)TrackingMain.EXT.OGV:
                             framecount = videoCapture.FrameCount;
                             break;
-                        case 6:
+                        case (int)TrackingMain.EXT.WEBM:
                             int fps = (int)reader.FrameRate.Value;
                             int c = fps != 0 ? (int)videoCapture.Fps / fps : 0;
                             framecount = c != 0 ? videoCapture.FrameCount / c : 0;
                             break;
                     }
-                    if (TrackingMain.ext == 4) _get_mpeg2();
+                    if (TrackingMain.ext == (int)TrackingMain.EXT.MPG) _get_mpeg2();
 
                     DoubleBuffered = true;
 
@@ -132,7 +132,7 @@ namespace TrackingView
                     try 
                     {
                         Bitmap b = null;
-                        if (TrackingMain.ext == 4)
+                        if (TrackingMain.ext == (int)TrackingMain.EXT.MPG)
                         {
                             if (BMP[i] != null) b = BMP[i];
                         }
@@ -194,7 +194,7 @@ namespace TrackingView
                     Mat mat = new Mat();
                     if (f >= 0 && f < framecount)
                     {
-                        if (TrackingMain.ext == 4)
+                        if (TrackingMain.ext == (int)TrackingMain.EXT.MPG)
                         {
                             if (BMP[f] != null) img = BMP[f];
                         }
@@ -239,8 +239,8 @@ namespace TrackingView
         private void Camera_Load(object sender, EventArgs e)
         {
             StartPosition = FormStartPosition.Manual;
-            Location = new Point(TrackingMain.form_ini[2, 0], TrackingMain.form_ini[2, 1]);
-            Size = new Size(TrackingMain.form_ini[2, 2], TrackingMain.form_ini[2, 3]);
+            Location = new Point(TrackingMain.form_ini[(int)TrackingMain.FORM.CAMERA, 0], TrackingMain.form_ini[(int)TrackingMain.FORM.CAMERA, 1]);
+            Size = new Size(TrackingMain.form_ini[(int)TrackingMain.FORM.CAMERA, 2], TrackingMain.form_ini[(int)TrackingMain.FORM.CAMERA, 3]);
 
             if (!TrackingMain.form_move)
             {
@@ -284,7 +284,7 @@ namespace TrackingView
             {
                 try
                 {
-                    if (TrackingMain.ext == 4)
+                    if (TrackingMain.ext == (int)TrackingMain.EXT.MPG)
                     {
                         if (BMP[f] != null) b = BMP[f];
                     }

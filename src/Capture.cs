@@ -15,8 +15,8 @@ namespace TrackingView
             InitializeComponent();
 
             StartPosition = FormStartPosition.Manual;
-            Location = new Point(TrackingMain.form_ini[4, 0], TrackingMain.form_ini[4, 1]);
-            Size = new Size(TrackingMain.form_ini[4, 2], TrackingMain.form_ini[4, 3]);
+            Location = new Point(TrackingMain.form_ini[(int)TrackingMain.FORM.CAP, 0], TrackingMain.form_ini[(int)TrackingMain.FORM.CAP, 1]);
+            Size = new Size(TrackingMain.form_ini[(int)TrackingMain.FORM.CAP, 2], TrackingMain.form_ini[(int)TrackingMain.FORM.CAP, 3]);
 
             if (!TrackingMain.form_move)
             {

@@ -211,10 +211,9 @@ namespace TrackingView
             }
 
 
-            const int WM_SYSCOMMAND_2 = 0x0112;
             const long SC_CLOSE = 0xF060L;
 
-            if (m.Msg == WM_SYSCOMMAND_2 && (m.WParam.ToInt64() & 0xFFF0L) == SC_CLOSE)
+            if (m.Msg == WM_SYSCOMMAND && (m.WParam.ToInt64() & 0xFFF0L) == SC_CLOSE)
             {
                 /* マスクしたW引数とSC_CLOSEの値を比較 */
                 /* Closeは行わない                     */
@@ -605,9 +604,9 @@ namespace TrackingView
             _resources = new System.Resources.ResourceManager(this.GetType());
             
             this.StartPosition = FormStartPosition.Manual;
-            this.Location = new Point(TrackingMain.form_ini[1, 0], TrackingMain.form_ini[1, 1]);
-            this.Size = new Size(TrackingMain.form_ini[1, 2],
-                                 TrackingMain.form_ini[1, 3]);
+            this.Location = new Point(TrackingMain.form_ini[(int)TrackingMain.FORM.TRACK, 0], TrackingMain.form_ini[(int)TrackingMain.FORM.TRACK, 1]);
+            this.Size = new Size(TrackingMain.form_ini[(int)TrackingMain.FORM.TRACK, 2],
+                                 TrackingMain.form_ini[(int)TrackingMain.FORM.TRACK, 3]);
             if (!TrackingMain.form_move)
             {
                 this.MaximumSize = this.Size;
@@ -1012,7 +1011,7 @@ namespace TrackingView
         private void DataGridView1_ColumnHeaderMouseClick(Object sender, DataGridViewCellMouseEventArgs e)
         {
             // CAP列がクリックされた場合はエクセル出力を行う
-            if (e.ColumnIndex == 14)
+            if (e.ColumnIndex == CAP.Index)
             {
                 // トラッキングファイルが選択されているときのみ
                 if (TrackingMain.track != null && TrackingMain.Tracking != "")
@@ -1111,7 +1110,7 @@ namespace TrackingView
                             }
                             foreach (DataGridViewRow rowtu in dataGridView1.Rows)
                             {
-                                for (int i = 0; i < 14; i++)
+                                for (int i = 0; i < CAP.Index; i++)
                                 if (rowtu.Cells[i].Value!=null)
                                     sheet.Cell(rowtu.Index + 3, i + 1).Value = rowtu.Cells[i].Value.ToString();
                             }

@@ -157,7 +157,7 @@ namespace TrackingView
             f.ResumeLayout();
 
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < frm_name.Length; i++)
             {
                 if ((n = Array.FindIndex(ini, t => t.IndexOf(frm_name[i], StringComparison.CurrentCulture) >= 0)) >= 0)
                 {//フォーム
@@ -215,21 +215,20 @@ namespace TrackingView
 
         void Application_ApplicationExit(object sender, EventArgs e)
         {
-            String[] frm = { "main", "track","camera","graph","cap"};
             Form[] vf = { this,track,camera,graph,cap};
             int k;
             String d = "False";
-            for (int i = 0; i < frm.Length; i++)
+            for (int i = 0; i < frm_name.Length; i++)
             {
 
                 if (vf[i] != null)
                 {
-                    if ((k = Array.FindIndex(ini, t => t.IndexOf(frm[i], StringComparison.CurrentCulture) >= 0)) < 0)
+                    if ((k = Array.FindIndex(ini, t => t.IndexOf(frm_name[i], StringComparison.CurrentCulture) >= 0)) < 0)
                     {
                         Array.Resize(ref ini, ini.Count() + 1);
                         k = ini.Count() - 1;
                     }
-                    ini[k] = String.Format("{4},{0},{1},{2},{3}", vf[i].Location.X, vf[i].Location.Y, vf[i].Size.Width, vf[i].Size.Height, frm[i]);
+                    ini[k] = String.Format("{4},{0},{1},{2},{3}", vf[i].Location.X, vf[i].Location.Y, vf[i].Size.Width, vf[i].Size.Height, frm_name[i]);
                 }
             }
             if (Tracking != "")
