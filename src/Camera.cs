@@ -102,9 +102,7 @@ namespace TrackingView
                 highlight = true;
             } 
 
-            DataGridViewCellEventArgs dataGridViewCellEventArgs =
-                new DataGridViewCellEventArgs(0, i);
-            trackList.DataGridView1_CellDoubleClick(null, dataGridViewCellEventArgs);
+            trackList.DataGridView1_CellDoubleClick(null, new DataGridViewCellEventArgs(0, i));
 
             if (highlight)
             {
@@ -122,7 +120,7 @@ namespace TrackingView
         }
         private Bitmap readFrame(int f) 
         {
-            int i, j, nn, ff;
+            int i, nn, ff;
             img = new Bitmap((bmpW = videoCapture.FrameWidth) * 11, bmpH = videoCapture.FrameHeight);
             Graphics gg = Graphics.FromImage(img);
             Mat mat = new Mat();

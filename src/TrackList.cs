@@ -45,8 +45,7 @@ namespace TrackingView
             pName=this.Text = tracking[tracking.Count() - 1];
             this.Disposed += new System.EventHandler(TrackList_Disposed);
        
-            dataGridView1.CellClick += (o, e) =>
-             DataGridView1_CellDoubleClick(o, e);
+            dataGridView1.CellClick += DataGridView1_CellDoubleClick;
 
             dataGridView1.CellPainting += new DataGridViewCellPaintingEventHandler(DataGridView1_CellPainting);
             Type dgvType = typeof(DataGridView);
@@ -546,7 +545,7 @@ namespace TrackingView
                 }
 
                 dataGridView1.TopLeftHeaderCell.Value = _resources.GetString("TOPLEFTHEADERCELL2.Text");
-                dataGridView1.Columns["DATE"].HeaderText = _resources.GetString("DATE.HeaderText"); ;
+                dataGridView1.Columns["DATE"].HeaderText = _resources.GetString("DATE.HeaderText");
                 dataGridView1.Columns["TEMP"].HeaderText = _resources.GetString("TEMP.HeaderText");
                 dataGridView1.Columns["STEP"].HeaderText = _resources.GetString("STEP.HeaderText");
 
@@ -629,7 +628,7 @@ namespace TrackingView
             // ハンダ条件のテーブルを作る
             for (j = 0; j < colName.Count(); j++)
             {
-                Solder.Columns.Add(colName[j].ToString(), System.Type.GetType("System.Double"));
+                Solder.Columns.Add(colName[j], System.Type.GetType("System.Double"));
             }
 
             // データグリッドビューの全ての行について並び替え機能を無効にする
@@ -1046,8 +1045,7 @@ namespace TrackingView
                 Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture =
                                                          new System.Globalization.CultureInfo(TrackingMain.LCID);
 
-                Form form = this;
-                _resources = new System.Resources.ResourceManager(form.GetType());
+                _resources = new System.Resources.ResourceManager(this.GetType());
 
                 using (ClosedXML.Excel.XLWorkbook wb = new ClosedXML.Excel.XLWorkbook(ClosedXML.Excel.XLEventTracking.Disabled))
                 {
@@ -1090,7 +1088,7 @@ namespace TrackingView
                                 sheet.Cell(2, 10).Value = "Z";
                                 sheet.Cell(2, 11).Value = "θ";
                                 sheet.Range(1, 4, 1, 7).Merge(true);
-                                sheet.Range(1, 8, 1, 11).Merge(true); ;
+                                sheet.Range(1, 8, 1, 11).Merge(true);
 
                                 sheet.Cell(1, 4).Style.Alignment.Horizontal = ClosedXML.Excel.XLAlignmentHorizontalValues.Center;
                                 sheet.Cell(1, 8).Style.Alignment.Horizontal = ClosedXML.Excel.XLAlignmentHorizontalValues.Center;
@@ -1129,7 +1127,6 @@ namespace TrackingView
                         {
                             if (after >= 0)
                             {
-                                cap = null;
                                 cap = ((Camera)(System.Windows.Forms.Application.OpenForms["Camera"]))?._get_Frame(after);
                                 System.IO.MemoryStream ms2 = new System.IO.MemoryStream();
                                 if (cap != null)
@@ -1243,7 +1240,6 @@ namespace TrackingView
 
                     if (result == System.Windows.Forms.DialogResult.OK)
                     {
-                        string path = sfd.FileName;
                         try
                         {
                             wb.SaveAs(sfd.FileName);
@@ -1251,7 +1247,7 @@ namespace TrackingView
                             try
                             {
                                 // 保存したファイルを開く
-                                System.Diagnostics.Process p = System.Diagnostics.Process.Start(sfd.FileName);
+                                System.Diagnostics.Process.Start(sfd.FileName);
                                 this.Invoke((MethodInvoker)delegate
                                 {
                                     this.Activate();

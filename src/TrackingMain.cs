@@ -91,10 +91,6 @@ namespace TrackingView
             Application.ApplicationExit += new EventHandler(Application_ApplicationExit);//終了時の処理
             int n;
             int lcid;
-            if ((n = Array.FindIndex(ini, t => t.IndexOf("main", StringComparison.CurrentCulture) >= 0)) >= 0)
-            {//フォーム
-                var vs = ini[n].Split(',');
-            }
             if ((lcid = Array.FindIndex(ini, t => t.IndexOf("lang", StringComparison.InvariantCultureIgnoreCase) >= 0)) > -1)
             {//言語ID
                 int.TryParse(ini[lcid].Split(',')[1], out LCID);//iniから言語id取得
@@ -120,18 +116,17 @@ namespace TrackingView
             System.Threading.Thread.CurrentThread.CurrentUICulture =
             System.Threading.Thread.CurrentThread.CurrentCulture =
                 new CultureInfo(LCID);
-            var f = this;
-            _resources = new ResourceManager(f.GetType());
+            _resources = new ResourceManager(this.GetType());
             LCID_NO[0] = LCID;
 
-            f.SuspendLayout();
-            foreach (Control c in f.Controls.Cast<Control>().Concat(tableLayoutPanel1.Controls.Cast<Control>()))
+            this.SuspendLayout();
+            foreach (Control c in this.Controls.Cast<Control>().Concat(tableLayoutPanel1.Controls.Cast<Control>()))
             {
                 if (c is ComboBox)
                 {
-                    if ((ComboBox)c == comboBox_Lang)
+                    if (c == comboBox_Lang)
                     {
-                        for (n = 0; n < ((ComboBox)c).Items.Count; n++)
+                        for (n = 0; n < comboBox_Lang.Items.Count; n++)
                         {
                             comboBox_Lang.Items[n] =
                                 _resources.GetString("comboBox_Lang.Items" + (n > 0 ? n.ToString() : ""));
@@ -154,7 +149,7 @@ namespace TrackingView
                 comboBox_Temp.Items.Add(n == 0 ? "ALL" :tempZone[n].ToString());
             }
             comboBox_Temp.SelectedIndex = tempZ;
-            f.ResumeLayout();
+            this.ResumeLayout();
 
 
             for (int i = 0; i < frm_name.Length; i++)
@@ -164,7 +159,7 @@ namespace TrackingView
                     try
                     {
                         String[] vs = ini[n].Split(',');
-                        for (int j = 0; j < 4; j++) form_ini[(int)i, j] = Convert.ToInt32(vs[j + 1]);
+                        for (int j = 0; j < 4; j++) form_ini[i, j] = Convert.ToInt32(vs[j + 1]);
                     }
                     catch{ }
                 }
@@ -285,11 +280,9 @@ namespace TrackingView
             Graphics g = e.Graphics;
             Font f = button3.Font;
             int i;
-            Font f2;
             for (i = 0; i < points.Length; i++)
             {
-                f2 = new Font(f.FontFamily, points[i], f.Style);
-                fo[i] = f2;
+                fo[i] = new Font(f.FontFamily, points[i], f.Style);
             }
             for (i = 0; i < points.Length; i++)
             {
@@ -337,7 +330,7 @@ namespace TrackingView
             ProcessStartInfo info = new ProcessStartInfo();
             info.FileName = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "TraceView.exe";
 
-            Process p = Process.Start(info);
+            Process.Start(info);
 
         }
         private void comboBox_Temp_SelectedIndexChanged(object sender, EventArgs e)
@@ -430,10 +423,9 @@ namespace TrackingView
                 System.Threading.Thread.CurrentThread.CurrentUICulture =
                 System.Threading.Thread.CurrentThread.CurrentCulture =
                     new CultureInfo(LCID);
-                var f = this;
                 LANG = System.Threading.Thread.CurrentThread.CurrentUICulture.Name.Split('-')[0];
-                ResourceManager _resources = new ResourceManager(f.GetType());
-                f.SuspendLayout();
+                ResourceManager _resources = new ResourceManager(this.GetType());
+                this.SuspendLayout();
 
                 switch (System.Threading.Thread.CurrentThread.CurrentUICulture.Name)
                 {
@@ -456,13 +448,13 @@ namespace TrackingView
                 Period = 0.ToString("0.0", ci).Contains(",") ? "," : ".";
 
                 int i;
-                foreach (Control c in f.Controls.Cast<Control>().Concat(tableLayoutPanel1.Controls.Cast<Control>()))
+                foreach (Control c in this.Controls.Cast<Control>().Concat(tableLayoutPanel1.Controls.Cast<Control>()))
                 {
                     if (c is ComboBox)
                     {
-                        if ((ComboBox)c == comboBox_Lang)
+                        if (c == comboBox_Lang)
                         {
-                            for (i = 0; i < ((ComboBox)c).Items.Count; i++)
+                            for (i = 0; i < comboBox_Lang.Items.Count; i++)
                             {
                                 comboBox_Lang.Items[i] =
                                     _resources.GetString("comboBox_Lang.Items" + (i > 0 ? i.ToString() : ""));
@@ -475,7 +467,7 @@ namespace TrackingView
                         if (strText != null) c.Text = strText;
                     }
                 }
-                f.ResumeLayout();
+                this.ResumeLayout();
                 this.Refresh();
 
                 if (track != null) ((TrackList)Application.OpenForms["TrackList"]).TrackList_ResizeEnd(null,null);
