@@ -656,7 +656,7 @@ namespace TrackingView
                 string[] set;
                 double dec;
 
-                string _e = "", _r = "";
+                string _start = "", _end = "";
                 DataRow row = null;
                 row = Solder.NewRow();
                 Points = 0;
@@ -741,8 +741,8 @@ namespace TrackingView
                                     dataGridView1["CAP", a].Tag = ecap;
                                     // ステップ番号を保存する
                                     dataGridView1["STEP", a].Tag = step;
-                                    dataGridView1[3, a].Tag = _e;
-                                    dataGridView1[7, a].Tag = _r;
+                                    dataGridView1[3, a].Tag = _start;
+                                    dataGridView1[7, a].Tag = _end;
                                     if (row != null)
                                         Solder.Rows.Add(row.ItemArray);
 
@@ -787,7 +787,7 @@ namespace TrackingView
                                             dataGridView1[3, c].Tag = dataGridView1[7, c].Tag = "";
                                         }
                                     }
-                                    _e = _r = "";
+                                    _start = _end = "";
                                 }
                                 _n = a;
 
@@ -802,8 +802,8 @@ namespace TrackingView
 
                                 if (set.Count() == 4)
                                 {
-                                    _e = line.Split('|')[dt];
-                                    dataGridView1[3, a].Tag = _e;
+                                    _start = line.Split('|')[dt];
+                                    dataGridView1[3, a].Tag = _start;
                                     for (int c = 0; c < set.Count(); c++)
                                     {
                                         long.TryParse(set[c], out tmp);
@@ -820,7 +820,7 @@ namespace TrackingView
 
                                 if (set.Count() == 4)
                                 {
-                                    _r = line.Split('|')[dt];
+                                    _end = line.Split('|')[dt];
 
                                     // 終了位置を各セルにセットする
                                     for (int c = 0; c < set.Count(); c++)
