@@ -657,8 +657,7 @@ namespace TrackingView
                 double dec;
 
                 string _start = "", _end = "";
-                DataRow row = null;
-                row = Solder.NewRow();
+                DataRow row = Solder.NewRow();
                 Points = 0;
                 int cnt = 0;
                 // ファイルに書かれている行数だけ、データグリッド行を作る

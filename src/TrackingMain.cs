@@ -341,9 +341,7 @@ namespace TrackingView
             {
                 if (track.dataGridView1.CurrentRow != null)
                 {
-                    {
-                        track._viewTemp(track.dataGridView1.CurrentRow.Index);
-                    }
+                    track._viewTemp(track.dataGridView1.CurrentRow.Index);
                 }
             }
         }
