@@ -121,6 +121,7 @@ namespace TrackingView
         private Bitmap readFrame(int f) 
         {
             int i, nn, ff;
+            if (img != null) img.Dispose();
             img = new Bitmap((bmpW = videoCapture.FrameWidth) * 11, bmpH = videoCapture.FrameHeight);
             Graphics gg = Graphics.FromImage(img);
             Mat mat = new Mat();
@@ -141,9 +142,11 @@ namespace TrackingView
                         }
                         gg.DrawImage(b, new Point(nn, 0));
                         ff = i;
+                        if (TrackingMain.ext != (int)TrackingMain.EXT.MPG) b.Dispose();
                     }
                     catch { }
             gg.Dispose();
+            mat.Dispose();
             this.Text = string.Format("  Frame {0:D4} - {1:D4}", f, ff);
             return img;
         }
@@ -203,6 +206,7 @@ namespace TrackingView
                             if (mat.Data != IntPtr.Zero) img = BitmapConverter.ToBitmap(mat);
                         }
                     }
+                    mat.Dispose();
 
                     try
                     {
@@ -222,7 +226,9 @@ namespace TrackingView
                             TrackingMain.cap.MinimumSize = TrackingMain.cap.Size;
                         }
 
+                        Image old = TrackingMain.cap.BackgroundImage;
                         TrackingMain.cap.BackgroundImage = img;
+                        if (old != null && !BMP.Contains(old as Bitmap)) old.Dispose();
                         TrackingMain.cap.Text = f.ToString();
                         TrackingMain.cap.Refresh();
                         TrackingMain.cap.MdiParent = TrackingMain.main;
@@ -270,7 +276,7 @@ namespace TrackingView
                     BMP.Add(b);
                 }
             }
-            catch { }
+            catch { while (BMP.Count < framecount) BMP.Add(null); }
         }
 
         public Bitmap _get_Frame(int f)
@@ -323,6 +329,11 @@ namespace TrackingView
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                reader.Close();
+                videoCapture?.Dispose();
             }
             base.Dispose(disposing);
         }

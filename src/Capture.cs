@@ -30,7 +30,7 @@ namespace TrackingView
         {
             int i;
 
-            if ((i = Array.FindIndex(TrackingMain.ini, t => t.IndexOf("cap", StringComparison.CurrentCulture) >= 0)) < 0)
+            if ((i = Array.FindIndex(TrackingMain.ini, t => t.StartsWith("cap", StringComparison.CurrentCulture))) < 0)
             {
                 Array.Resize(ref TrackingMain.ini, TrackingMain.ini.Count() + 1);
                 i = TrackingMain.ini.Count() - 1;

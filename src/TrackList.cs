@@ -154,7 +154,7 @@ namespace TrackingView
 
         private void TrackList_Disposed(object sender, EventArgs e)
         {
-            int index = Array.FindIndex(TrackingMain.ini, t => t.IndexOf("track") >= 0);
+            int index = Array.FindIndex(TrackingMain.ini, t => t.StartsWith("track"));
             if (index < 0)
             {
                 Array.Resize(ref TrackingMain.ini, TrackingMain.ini.Count() + 1);
@@ -525,7 +525,8 @@ namespace TrackingView
                     }
 
                     r.Width -= 2;
-                    e.Graphics.FillRectangle(new SolidBrush(dataGridView1.RowHeadersDefaultCellStyle.BackColor), r);
+                    using (SolidBrush back = new SolidBrush(dataGridView1.RowHeadersDefaultCellStyle.BackColor))
+                        e.Graphics.FillRectangle(back, r);
 
                     StringFormat sf = new StringFormat();
                     sf.Alignment = StringAlignment.Center;
@@ -533,10 +534,12 @@ namespace TrackingView
 
                     var FontUI = dataGridView1.RowHeadersDefaultCellStyle.Font;
                     FontUI = new Font(FontUI.FontFamily, 11.0f);
-                    e.Graphics.DrawString(t[i], FontUI, 
-                                          new SolidBrush(dataGridView1.RowHeadersDefaultCellStyle.ForeColor), r, sf);
+                    using (SolidBrush fore = new SolidBrush(dataGridView1.RowHeadersDefaultCellStyle.ForeColor))
+                        e.Graphics.DrawString(t[i], FontUI, fore, r, sf);
+                    FontUI.Dispose();
+                    sf.Dispose();
 
-                    e.Graphics.DrawLine(new Pen(Color.DarkGray), new Point(r.X,r.Bottom), new Point(r.X+r.Width,r.Bottom));
+                    e.Graphics.DrawLine(Pens.DarkGray, new Point(r.X,r.Bottom), new Point(r.X+r.Width,r.Bottom));
 
                     if (i == 0)
                         col = 7;

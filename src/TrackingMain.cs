@@ -91,7 +91,7 @@ namespace TrackingView
             Application.ApplicationExit += new EventHandler(Application_ApplicationExit);//終了時の処理
             int n;
             int lcid;
-            if ((lcid = Array.FindIndex(ini, t => t.IndexOf("lang", StringComparison.InvariantCultureIgnoreCase) >= 0)) > -1)
+            if ((lcid = Array.FindIndex(ini, t => t.StartsWith("lang", StringComparison.InvariantCultureIgnoreCase))) > -1)
             {//言語ID
                 int.TryParse(ini[lcid].Split(',')[1], out LCID);//iniから言語id取得
             }
@@ -139,7 +139,7 @@ namespace TrackingView
                     if (strText != null) c.Text = strText;
                 }
             }
-            if ((lcid = Array.FindIndex(ini, t => t.IndexOf("tempZone", StringComparison.InvariantCultureIgnoreCase) >= 0)) > -1)
+            if ((lcid = Array.FindIndex(ini, t => t.StartsWith("tempZone", StringComparison.InvariantCultureIgnoreCase))) > -1)
             {//温度領域
                 int.TryParse(ini[lcid].Split(',')[1], out tempZ);
             }else tempZ = 0;
@@ -154,7 +154,7 @@ namespace TrackingView
 
             for (int i = 0; i < frm_name.Length; i++)
             {
-                if ((n = Array.FindIndex(ini, t => t.IndexOf(frm_name[i], StringComparison.CurrentCulture) >= 0)) >= 0)
+                if ((n = Array.FindIndex(ini, t => t.StartsWith(frm_name[i], StringComparison.CurrentCulture))) >= 0)
                 {//フォーム
                     try
                     {
@@ -164,7 +164,7 @@ namespace TrackingView
                     catch{ }
                 }
             }
-            if ((n = Array.FindIndex(ini, t => t.IndexOf("move", StringComparison.CurrentCulture) >= 0)) >= 0)
+            if ((n = Array.FindIndex(ini, t => t.StartsWith("move", StringComparison.CurrentCulture))) >= 0)
             {//フォーム
                 String[] vs = ini[n].Split(',');
                 bool b = false;
@@ -218,7 +218,7 @@ namespace TrackingView
 
                 if (vf[i] != null)
                 {
-                    if ((k = Array.FindIndex(ini, t => t.IndexOf(frm_name[i], StringComparison.CurrentCulture) >= 0)) < 0)
+                    if ((k = Array.FindIndex(ini, t => t.StartsWith(frm_name[i], StringComparison.CurrentCulture))) < 0)
                     {
                         Array.Resize(ref ini, ini.Count() + 1);
                         k = ini.Count() - 1;
@@ -236,7 +236,7 @@ namespace TrackingView
                 ini[k] = "path," + Tracking;
 
             }
-            if ((k = Array.FindIndex(ini, t => t.IndexOf("lang", StringComparison.InvariantCultureIgnoreCase) >= 0)) < 0)
+            if ((k = Array.FindIndex(ini, t => t.StartsWith("lang", StringComparison.InvariantCultureIgnoreCase))) < 0)
             {
                 Array.Resize(ref ini, ini.Count() + 1);
                 k = ini.Count() - 1;
@@ -244,7 +244,7 @@ namespace TrackingView
             }
             ini[k] = "Lang, " + LCID.ToString();
 
-            if ((k = Array.FindIndex(ini, t => t.IndexOf("move", StringComparison.InvariantCultureIgnoreCase) >= 0)) < 0)
+            if ((k = Array.FindIndex(ini, t => t.StartsWith("move", StringComparison.InvariantCultureIgnoreCase))) < 0)
             {
                 Array.Resize(ref ini, ini.Count() + 1);
                 k = ini.Count() - 1;
@@ -255,7 +255,7 @@ namespace TrackingView
             }
             ini[k] = "move, " + d;
 
-            if ((k = Array.FindIndex(ini, t => t.IndexOf("tempZone", StringComparison.InvariantCultureIgnoreCase) >= 0)) < 0)
+            if ((k = Array.FindIndex(ini, t => t.StartsWith("tempZone", StringComparison.InvariantCultureIgnoreCase))) < 0)
             {
                 Array.Resize(ref ini, ini.Count() + 1);
                 k = ini.Count() - 1;
@@ -294,6 +294,8 @@ namespace TrackingView
             }
             if (button1.Font.Size != fo[i == 0 ? i : i - 1].Size)
                 button4.Font = button3.Font = button2.Font = button1.Font = fo[i == 0 ? i : --i];
+            for (i = 0; i < points.Length; i++)
+                if (fo[i] != button1.Font) fo[i].Dispose();
         }
 
 
@@ -442,7 +444,7 @@ namespace TrackingView
                     case "pt-BR":
                         LANG = "br"; break;
                 }
-                ci = new CultureInfo("en-US");
+                ci = new CultureInfo(LCID);
                 Period = 0.ToString("0.0", ci).Contains(",") ? "," : ".";
 
                 int i;

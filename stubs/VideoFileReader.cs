@@ -35,5 +35,10 @@ namespace Accord.Video.FFMPEG
             using (Mat mat = new Mat())
                 return capture.Read(mat) && !mat.Empty() ? BitmapConverter.ToBitmap(mat) : null;
         }
+
+        public void Close()
+        {
+            if (capture != null) capture.Dispose();
+        }
     }
 }

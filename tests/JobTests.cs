@@ -112,8 +112,10 @@ namespace TraceView.Tests
                 Assert.Equal("Graph Temp = 357℃ (3)", t.Graph.Text);
                 // with the Graph or the Camera window closed, a row click still serves the other
                 t.Graph.Close();
+                var shown = TrackingMain.cap.BackgroundImage;
                 t.ClickCell(0, 0);
                 Assert.Equal("4", TrackingMain.cap.Text);
+                Assert.Throws<ArgumentException>(() => shown.Width); // the frame shown before is released
                 t.Click("button1");
                 t.Cam.Close();
                 t.ClickCell(0, 4);
@@ -127,9 +129,11 @@ namespace TraceView.Tests
             using (var t = new Started())
             {
                 t.Load();
+                var strip = Started.Get<PictureBox>(t.Cam, "pictureBox1");
+                var shown = strip.Image;
                 Started.Raise(Started.Get<HScrollBar>(t.Cam, "hScrollBar1"), "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, 3));
                 Assert.Equal("  Frame 0003 - 0013", t.Cam.Text);
-                var strip = Started.Get<PictureBox>(t.Cam, "pictureBox1");
+                Assert.Throws<ArgumentException>(() => shown.Width); // the strip shown before is released
                 int w = strip.Width / 11;
                 Started.Raise(strip, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 7 * w + 1, 5, 0)); // frame 10: after row 2's
                 Assert.Equal(1, t.Grid.SelectedRows[0].Index);
@@ -268,6 +272,9 @@ namespace TraceView.Tests
                 Assert.Equal("English", lang.Items[1]);
                 Assert.Equal("Date", t.Grid.Columns["DATE"].HeaderText);
                 Assert.Equal("Step", t.Grid.Columns["STEP"].HeaderText);
+                lang.SelectedIndex = 6; // pt-BR
+                Started.Pump();
+                Assert.Equal(",", TrackingMain.Period);
             }
         }
 
@@ -280,12 +287,13 @@ namespace TraceView.Tests
                 Assert.Equal(t.List.Size, t.List.MaximumSize); // move, False: fixed
                 Started.Get<ComboBox>(t.Main, "comboBox_Temp").SelectedIndex = 2;
                 Started.Get<ComboBox>(t.Main, "comboBox_Lang").SelectedIndex = 0;
+                TrackingMain.Tracking = Path.Combine(t.Dir, "Lang move tempZone"); // a folder named with the keys
                 Started.Raise(t.Main, "Application_ApplicationExit", t.Main, EventArgs.Empty);
                 var ini = File.ReadAllLines("TraceView.ini");
                 foreach (var f in new[] { Tuple.Create("main", (Form)t.Main), Tuple.Create("track", (Form)t.List),
                     Tuple.Create("camera", (Form)t.Cam), Tuple.Create("graph", (Form)t.Graph), Tuple.Create("cap", TrackingMain.cap) })
                     Assert.Contains(string.Format("{0},{1},{2},{3},{4}", f.Item1, f.Item2.Left, f.Item2.Top, f.Item2.Width, f.Item2.Height), ini);
-                Assert.Contains("path," + t.Tracking, ini);
+                Assert.Contains("path," + TrackingMain.Tracking, ini);
                 Assert.Contains("Lang, 1041", ini);
                 Assert.Contains("move, False", ini);
                 Assert.Contains("tempZone, 2", ini);
@@ -314,6 +322,9 @@ namespace TraceView.Tests
                 Assert.Equal(5, t.Grid.Rows.Count);
                 Assert.Equal("  Frame 0000 - 0010", t.Cam.Text);
                 Assert.Equal(5, t.Graph.chart.Series[0].Points.Count);
+                // the old Camera window's video is closed: only the new one's reader and capture hold it
+                var fds = Process.Start(new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd") { UseShellExecute = false, RedirectStandardOutput = true });
+                Assert.Equal(2, fds.StandardOutput.ReadToEnd().Split('\n').Count(l => l.EndsWith(Path.Combine(t.Tracking, "video.mp4"))));
             }
         }
 
