@@ -277,6 +277,7 @@ namespace TrackingView
                 }
             }
             catch { while (BMP.Count < framecount) BMP.Add(null); }
+            mat.Dispose();
         }
 
         public Bitmap _get_Frame(int f)
@@ -300,6 +301,7 @@ namespace TrackingView
                 }
                 catch { }
             }
+            mat.Dispose();
             return b;
         }
 

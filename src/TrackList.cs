@@ -1136,6 +1136,7 @@ namespace TrackingView
                                     cap.Save(ms2, System.Drawing.Imaging.ImageFormat.Bmp);
 
                                     sheet.AddPicture(ms2).MoveTo(sheet.Cell(CELL[col])).Scale(320 / (double)cap.Width, false).Name = after.ToString("0000");
+                                    if (TrackingMain.ext != (int)TrackingMain.EXT.MPG) cap.Dispose();
                                 }
                             }
                         }
