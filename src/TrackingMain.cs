@@ -378,7 +378,7 @@ namespace TrackingView
             FolderBrowserDialog dlg = new FolderBrowserDialog();
             if ((f = Array.FindIndex(ini, t => t.IndexOf("path", StringComparison.CurrentCulture) >= 0)) >= 0)
             {
-                dlg.SelectedPath = ini[f].Split(',')[1];
+                dlg.SelectedPath = ini[f].Split(new[] { ',' }, 2)[1];
             }
             while (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {

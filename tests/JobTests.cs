@@ -58,6 +58,17 @@ namespace TraceView.Tests
                 Assert.Equal("CAUTION", titles[1]);
                 Assert.Equal("", TrackingMain.Tracking);
             }
+            using (var t = new Started(start: false))
+            {
+                var folder = t.Tracking + ",2"; // the ini's path with a comma, beside PROG01
+                Directory.CreateDirectory(folder);
+                foreach (var f in Directory.GetFiles(t.Tracking)) File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
+                File.WriteAllLines("TraceView.ini", File.ReadAllLines("TraceView.ini").Select(l => l.StartsWith("path") ? "path," + folder : l));
+                t.Start();
+                Started.Answer("OK");
+                t.Click("button4");
+                Assert.Equal(folder, TrackingMain.Tracking);
+            }
         }
 
         [Fact]
