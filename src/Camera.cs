@@ -336,6 +336,8 @@ namespace TrackingView
             {
                 reader.Close();
                 videoCapture?.Dispose();
+                img?.Dispose();
+                foreach (Bitmap b in BMP) if (b != null && b != TrackingMain.cap?.BackgroundImage) b.Dispose();
             }
             base.Dispose(disposing);
         }

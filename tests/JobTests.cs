@@ -326,6 +326,7 @@ namespace TraceView.Tests
             {
                 t.Load();
                 Form list = t.List, cam = t.Cam, graph = t.Graph;
+                var strip = Started.Get<PictureBox>(t.Cam, "pictureBox1").Image;
                 t.Click("button2");
                 t.Click("button3");
                 t.Click("button1");
@@ -336,6 +337,19 @@ namespace TraceView.Tests
                 // the old Camera window's video is closed: only the new one's reader and capture hold it
                 var fds = Process.Start(new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd") { UseShellExecute = false, RedirectStandardOutput = true });
                 Assert.Equal(2, fds.StandardOutput.ReadToEnd().Split('\n').Count(l => l.EndsWith(Path.Combine(t.Tracking, "video.mp4"))));
+                Assert.Throws<ArgumentException>(() => strip.Width); // and its strip is released
+                // an .mpg video: the frames the old Camera window read ahead are released, all but the one the Capture window shows
+                using (var w = new OpenCvSharp.VideoWriter(Path.Combine(t.Tracking, "video.mpg"), OpenCvSharp.FourCC.PIM1, 25, new OpenCvSharp.Size(64, 48)))
+                    for (int i = 0; i < Started.Frames; i++)
+                        using (var m = new OpenCvSharp.Mat(48, 64, OpenCvSharp.MatType.CV_8UC3, Started.Color(i)))
+                            w.Write(m);
+                TrackingMain.ext = (int)TrackingMain.EXT.MPG;
+                t.Click("button3");
+                t.ClickCell(0, 2);
+                var frames = Started.Get<System.Collections.Generic.IList<Bitmap>>(t.Cam, "BMP").ToList();
+                t.Click("button3");
+                Assert.Throws<ArgumentException>(() => frames[10].Width);
+                Assert.Equal(64, frames[20].Width);
             }
         }
 
