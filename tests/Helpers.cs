@@ -43,10 +43,7 @@ namespace TraceView.Tests
             Tracking = Path.Combine(Dir, "PROG01");
             Directory.CreateDirectory(Tracking);
             File.WriteAllLines(Path.Combine(Tracking, "Track.csv"), Csv);
-            using (var w = new VideoWriter(Path.Combine(Tracking, "video.mp4"), FourCC.MP4V, 10, new OpenCvSharp.Size(64, 48)))
-                for (int i = 0; i < Frames; i++)
-                    using (var m = new Mat(48, 64, MatType.CV_8UC3, Color(i)))
-                        w.Write(m);
+            Video("video.mp4", FourCC.MP4V, 10);
             File.WriteAllLines(Path.Combine(Dir, "TraceView.ini"), new[] {
                 "main,0,0,1250,970", "track,0,60,1240,400", "camera,0,460,1240,170", "graph,0,630,620,300",
                 "cap,620,630,620,300", "path," + Tracking, "Lang, " + lang, "move, False", "tempZone, 0" });
@@ -55,6 +52,15 @@ namespace TraceView.Tests
             TrackingMain.ext = 0;
             TrackingMain.TrackListCreated = false;
             if (start) Start();
+        }
+
+        /// <summary>A video of the Frames frames in the tracking folder.</summary>
+        public void Video(string name, FourCC fourcc, int fps)
+        {
+            using (var w = new VideoWriter(Path.Combine(Tracking, name), fourcc, fps, new OpenCvSharp.Size(64, 48)))
+                for (int i = 0; i < Frames; i++)
+                    using (var m = new Mat(48, 64, MatType.CV_8UC3, Color(i)))
+                        w.Write(m);
         }
 
         static long Ticks(double s) { return T0 + (long)(s * 10000000); }

@@ -339,10 +339,7 @@ namespace TraceView.Tests
                 Assert.Equal(2, fds.StandardOutput.ReadToEnd().Split('\n').Count(l => l.EndsWith(Path.Combine(t.Tracking, "video.mp4"))));
                 Assert.Throws<ArgumentException>(() => strip.Width); // and its strip is released
                 // an .mpg video: the frames the old Camera window read ahead are released, all but the one the Capture window shows
-                using (var w = new OpenCvSharp.VideoWriter(Path.Combine(t.Tracking, "video.mpg"), OpenCvSharp.FourCC.PIM1, 25, new OpenCvSharp.Size(64, 48)))
-                    for (int i = 0; i < Started.Frames; i++)
-                        using (var m = new OpenCvSharp.Mat(48, 64, OpenCvSharp.MatType.CV_8UC3, Started.Color(i)))
-                            w.Write(m);
+                t.Video("video.mpg", OpenCvSharp.FourCC.PIM1, 25);
                 TrackingMain.ext = (int)TrackingMain.EXT.MPG;
                 t.Click("button3");
                 t.ClickCell(0, 2);
